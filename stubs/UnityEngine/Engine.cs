@@ -42,9 +42,9 @@ namespace UnityEngine
             {
                 info?.Invoke(behaviour, args);
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                Console.Error.WriteLine(e.InnerException);
+                Console.Error.WriteLine(e.InnerException ?? e);
             }
             return info != null;
         }
