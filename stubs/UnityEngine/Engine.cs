@@ -26,6 +26,7 @@ namespace UnityEngine
         {
             objects.Clear();
             routines.Clear();
+            nextScene = null;
             sceneName = name;
             scenes[name]();
         }
@@ -100,7 +101,6 @@ namespace UnityEngine
             if (nextScene != null)
             {
                 Load(nextScene);
-                nextScene = null;
             }
         }
     }
