@@ -31,8 +31,8 @@ namespace UnityEngine
             scenes[name]();
         }
 
-        //Call a script's method by name; false when it has none. An exception is printed and the game goes on
-        public static bool Call(MonoBehaviour behaviour, string method, params object[] args)
+        //Call a script's method by name, if it has one. An exception is printed and the game goes on
+        public static void Call(MonoBehaviour behaviour, string method, params object[] args)
         {
             (Type, string) key = (behaviour.GetType(), method);
             if (!methods.TryGetValue(key, out MethodInfo info))
@@ -47,7 +47,6 @@ namespace UnityEngine
             {
                 Console.Error.WriteLine(e.InnerException ?? e);
             }
-            return info != null;
         }
 
         static List<MonoBehaviour> Behaviours()
