@@ -100,15 +100,17 @@ public class Host
         Make("UIManager", null, typeof(UIManager));
     }
 
-    //The path sliders and their value texts, with room for the scripts' defaults of 500 points and a resolution of 50
+    //The path sliders and their value texts, set at the scripts' defaults of 500 points and a resolution of 50
     static void Settings()
     {
         Slider distance = Make("DistanceSlider", null, typeof(Slider)).GetComponent<Slider>();
         distance.minValue = 100f;
         distance.maxValue = 1000f;
+        distance.value = 500f;
         Slider resolution = Make("ResolutionSlider", null, typeof(Slider)).GetComponent<Slider>();
         resolution.minValue = 10f;
         resolution.maxValue = 100f;
+        resolution.value = 50f;
         Make("DistanceValue", null, typeof(Text));
         Make("ResolutionValue", null, typeof(Text));
     }

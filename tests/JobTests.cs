@@ -96,6 +96,8 @@ public class JobTests
     public void PathSlidersShowSetAndKeepTheirValues()
     {
         host.Run("frames 1");
+        //With nothing saved, the first start keeps the defaults
+        Assert.Equal(("500", "50"), (Text("DistanceValue"), Text("ResolutionValue")));
         host.Run("slider DistanceSlider 250");
         host.Run("slider ResolutionSlider 40");
         host.Run("frames 2");

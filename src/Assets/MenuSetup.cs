@@ -24,8 +24,8 @@ public class MenuSetup : MonoBehaviour {
 		DistanceText = GameObject.Find("DistanceValue");
 		DistanceSlider = GameObject.Find("DistanceSlider");
 		//Update references to how the sliders are set to last time the game was played
-		ResolutionSlider.GetComponent<Slider>().value = PlayerPrefs.GetFloat("PathResolution");
-		DistanceSlider.GetComponent<Slider>().value = PlayerPrefs.GetFloat("PathDistance");
+		ResolutionSlider.GetComponent<Slider>().value = PlayerPrefs.GetFloat("PathResolution", ResolutionSlider.GetComponent<Slider>().value);
+		DistanceSlider.GetComponent<Slider>().value = PlayerPrefs.GetFloat("PathDistance", DistanceSlider.GetComponent<Slider>().value);
 		//Set the player's projection distance to the value of the distance slider
 		Player.GetComponent<ProjectilePath>().circleAmount = DistanceSlider.GetComponent<Slider>().value;
 		//Ramdomly set planet color for the keep planet

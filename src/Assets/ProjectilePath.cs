@@ -14,8 +14,8 @@ public class ProjectilePath : MonoBehaviour
     private void Start()
     {
         //Load the circle amount and path resolution in from the previous play session
-        circleAmount = PlayerPrefs.GetFloat("PathDistance");
-        pathResolution = PlayerPrefs.GetFloat("PathResolution");
+        circleAmount = PlayerPrefs.GetFloat("PathDistance", circleAmount);
+        pathResolution = PlayerPrefs.GetFloat("PathResolution", pathResolution);
         //Get references to the players rigid body and planets
         rigid = GameObject.Find("Player").GetComponent<Rigidbody2D>();
         planets = GameObject.FindGameObjectsWithTag("Planet");

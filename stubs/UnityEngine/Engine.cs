@@ -190,10 +190,10 @@ namespace UnityEngine
             return values;
         }
 
-        //0 for a key never set
-        public static float GetFloat(string key)
+        //defaultValue for a key never set
+        public static float GetFloat(string key, float defaultValue)
         {
-            return Values().GetValueOrDefault(key);
+            return Values().GetValueOrDefault(key, defaultValue);
         }
 
         public static void SetFloat(string key, float value)

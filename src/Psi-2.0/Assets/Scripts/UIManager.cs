@@ -13,8 +13,8 @@ public class UIManager : MonoBehaviour
         player = GameObject.Find("Player");
         DistSlider = GameObject.Find("DistanceSlider").GetComponent<Slider>();
         ResolutionSlider = GameObject.Find("ResolutionSlider").GetComponent<Slider>();
-        DistSlider.value = PlayerPrefs.GetFloat("PathDistance");
-        ResolutionSlider.value = PlayerPrefs.GetFloat("PathResolution");
+        DistSlider.value = PlayerPrefs.GetFloat("PathDistance", DistSlider.value);
+        ResolutionSlider.value = PlayerPrefs.GetFloat("PathResolution", ResolutionSlider.value);
     }
 
     // Update is called once per frame
