@@ -5,7 +5,7 @@ public class UIManager : MonoBehaviour
 {
     Slider DistSlider, ResolutionSlider;
     GameObject player;
-    int previousTimescale;
+    int previousTimewarpMode;
 
     // Start is called before the first frame update
     void Start()
@@ -37,13 +37,13 @@ public class UIManager : MonoBehaviour
         {
             if (GameObject.Find("OptionsPanel").transform.localScale == new Vector3(0.0f, 0.0f, 0.0f))
             {
-                previousTimescale = player.GetComponent<PlayerMovement>().TimewarpMode;
+                previousTimewarpMode = player.GetComponent<PlayerMovement>().TimewarpMode;
                 player.GetComponent<PlayerMovement>().TimewarpMode = -1;
                 ShowPanel("OptionsPanel");
             }
             else
             {
-                player.GetComponent<PlayerMovement>().TimewarpMode = previousTimescale;
+                player.GetComponent<PlayerMovement>().TimewarpMode = previousTimewarpMode;
                 HidePanel("OptionsPanel");
             }
         }
@@ -61,7 +61,7 @@ public class UIManager : MonoBehaviour
 
     public void ResumeGame()
     {
-        player.GetComponent<PlayerMovement>().TimewarpMode = previousTimescale;
+        player.GetComponent<PlayerMovement>().TimewarpMode = previousTimewarpMode;
     }
 
     public void ShowPanel(string panelName)
