@@ -45,8 +45,8 @@ public class PlanetInfoPanelScript : MonoBehaviour {
 			atmosphereText.text = "Atmosphere Density\n" + planet.atmosphereThickness;
 			//If the planet has an atmosphere, calculate the 2 elements the atmosphere is composed of
 			if(planet.hasAtmosphere){
-				float element0percent = 100f - planet.atmosphereElementPercent;
-				compositionText.text = "Atmosphere Composition\n" + Mathf.Round(planet.atmosphereElementPercent) + "% " + planet.atmosphereElements[0] + ", " + Mathf.Round(element0percent) + "% " + planet.atmosphereElements[1];
+				float element1Percent = 100f - planet.atmosphereElementPercent;
+				compositionText.text = "Atmosphere Composition\n" + Mathf.Round(planet.atmosphereElementPercent) + "% " + planet.atmosphereElements[0] + ", " + Mathf.Round(element1Percent) + "% " + planet.atmosphereElements[1];
 			}
 			else{//If no atmosphere then tell player it has no atmosphere instead
 				compositionText.text = "No Atmosphere";
