@@ -21,7 +21,7 @@ public class UIManager : MonoBehaviour
     void Update()
     {
         float distanceSliderValue = DistSlider.value;
-        float resolutionSliderValue = ResolutionSlider.GetComponent<Slider>().value;
+        float resolutionSliderValue = ResolutionSlider.value;
 
         GameObject.Find("ResolutionValue").GetComponent<Text>().text = ResolutionSlider.value.ToString();
         GameObject.Find("DistanceValue").GetComponent<Text>().text = DistSlider.value.ToString();
