@@ -55,7 +55,7 @@ public class Planet : MonoBehaviour {
 		//If the player is close to the planet
 		if((player.transform.position - transform.position).magnitude < 200f){
 			//Apply the force on the player using mass and distance
-			Vector2 distanceValue = new Vector3(transform.position.x - player.transform.position.x, transform.position.y - player.transform.position.y);
+			Vector2 distanceValue = new Vector2(transform.position.x - player.transform.position.x, transform.position.y - player.transform.position.y);
 			player.GetComponent<Rigidbody2D>().AddForce(distanceValue.normalized * mass / distanceValue.sqrMagnitude);
 			//If the player is close to or inside the atmosphere
 			if(hasAtmosphere && (player.transform.position - transform.position).magnitude < atmosphere.transform.lossyScale.x * 10){
