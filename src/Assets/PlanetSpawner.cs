@@ -32,7 +32,7 @@ public class PlanetSpawner : MonoBehaviour {
 	    vowels = new string[]{"a", "e", "i", "o", "u", "y"};
 		consonants = new string[]{"b", "c", "d", "f", "g", "h", "k", "l", "m", "n", "p", "r", "s", "t", "v", "z"};
 		//Here is where the name elements are put together and stored in the name particles array
-		for(int i = 0; i < 1000; i++){
+		for(int i = 0; i < nameParticles.Length; i++){
 			if(Random.Range(0f, 100f) < 70f){
 				nameParticles[i] = consonants[Random.Range(0, consonants.Length - 1)] + vowels[Random.Range(0, vowels.Length - 1)] + consonants[Random.Range(0, consonants.Length - 1)];
 			}
