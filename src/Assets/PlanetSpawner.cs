@@ -90,7 +90,7 @@ public class PlanetSpawner : MonoBehaviour {
 				//Set local scale of atmosphere using planet's atmosphere range value
 				loadAtm.transform.localScale = new Vector3(planet.GetComponent<Planet>().atmosphereRange, planet.GetComponent<Planet>().atmosphereRange, planet.GetComponent<Planet>().atmosphereRange);
 				//Set atmosphere color to planet's color, then make the alpha the same as the atmosphere thickness
-				loadAtm.GetComponent<SpriteRenderer>().color = new Color(planetColor.r, planetColor.g, planetColor.b, (atmosphereThickness - 0) / (maxAtmosphereThickness));
+				loadAtm.GetComponent<SpriteRenderer>().color = new Color(planetColor.r, planetColor.g, planetColor.b, atmosphereThickness / maxAtmosphereThickness);
 
 				//Create atmosphere composition array
 				string[] atmosphereComposition = new string[]{string.Empty, string.Empty};
