@@ -135,7 +135,6 @@ public class PlanetSpawner : MonoBehaviour {
 
 			//Keep moving the planet to a random location until the closest other planet is at least the planet seperation away
 			GameObject[] planets = GameObject.FindGameObjectsWithTag("Planet");
-			Vector2 closestPlanet;
 			float closestDistance = 0;
 
 			if(planets.Length == 0){
@@ -145,13 +144,10 @@ public class PlanetSpawner : MonoBehaviour {
 				planet.transform.position = new Vector3(Random.Range(worldSize * -1, worldSize), Random.Range(worldSize * -1, worldSize), -130f);
 				closestDistance = 1000;
 
-				closestPlanet = Vector2.zero;
 				for(int j = 0; j < planets.Length; j++){
-					Vector2 objPos = planets[j].transform.position;
 					float distance = (planet.transform.position - planets[j].transform.position).magnitude;
 					if(distance < closestDistance && planets[j] != planet){
 						closestDistance = distance;
-						closestPlanet = objPos;
 					}
 				}
 			}
