@@ -7,7 +7,7 @@ using Xunit;
 //The engine's state is shared, so the tests take turns
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-//One test for each job of ../shared/JOBS.md, through the scenes that the host builds, with the rules they rest on beside them
+//One test for each job that the game does, through the scenes that the host builds, with the rules they rest on beside them
 public class JobTests
 {
     Host host;
